@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no fields, and OpenApplication runs no code.
+/// </summary>
+public class launcerApp : MonoBehaviour {
+
+	public launcerApp (){
+		
+	}
+
+	public void OpenApplication (){
+
+
+	}
+
+}
