@@ -1,5 +1,12 @@
 using UnityEngine;
 
+[System.Serializable]
+public class ObjChangeColor
+{
+	public GameObject obj;
+	public int materialIndex;
+}
+
 public class ClickChangeColor : MonoBehaviour {
 	public Color[] colors;
 

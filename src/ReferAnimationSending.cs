@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds an Inspector-set VDOManager; EndAnimation runs no code.
+/// Holds an Inspector-set VDOManager; EndAnimation, called by an animation event, hands the end on to it.
 /// </summary>
 public class ReferAnimationSending : MonoBehaviour
 {
@@ -10,5 +10,6 @@ public class ReferAnimationSending : MonoBehaviour
 
     public void EndAnimation()
     {
+        vdoManager.EndAnimation();
     }
 }

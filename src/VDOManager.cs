@@ -1,5 +1,16 @@
 using UnityEngine;
 
+[System.Serializable]
+public class MediaControl
+{
+    public bool isSplitSoundFromVDO;
+    public AudioClip sound;
+}
+
+public enum LinkType
+{
+}
+
 /// <summary>
 /// Play and pause work by enabling the Animator, so it resumes from its current frame.
 /// </summary>
