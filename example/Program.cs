@@ -34,13 +34,15 @@ static class Program
 
         card.gameObject.SendMessage("OnClick");
         string shown = card.progressText.text;
-        while (card.progressText.text != "Ready")
+        while (PlayerLoop.coroutinesRunning)
         {
             Thread.Sleep(10);
             PlayerLoop.RunFrame();
             if (card.progressText.text != shown)
                 Console.WriteLine("card: " + (shown = card.progressText.text));
         }
+        if (!card.isReady)
+            return;
 
         card.gameObject.SendMessage("OnClick");
         Console.WriteLine("scene asked for: " + Application.levelToLoad + ", manage.folderPath: " + manage.folderPath);

@@ -171,8 +171,15 @@ public class LoadFile : MonoBehaviour
                     yield return null;
                 }
 
+                if (www.isNetworkError || www.isHttpError)
+                {
+                    www.Dispose();
+                    LoadStandby();
+                    yield break;
+                }
                 string fullPath = Application.persistentDataPath + "/VDO/" + folderPath + "/" + listFileDownload.ToArray()[i].name;
                 File.WriteAllBytes(fullPath, www.downloadHandler.data);
+                www.Dispose();
                 Debug.Log(fullPath);
             }
             else
@@ -181,7 +188,22 @@ public class LoadFile : MonoBehaviour
                 string full_link = listFileDownload.ToArray()[i].url;
 
                 System.Net.WebRequest req = System.Net.WebRequest.Create(full_link);
-                System.Net.WebResponse response = req.GetResponse();
+                // The answer is awaited over frames, and a failed check returns the card to Download.
+                IAsyncResult answer = req.BeginGetResponse(null, null);
+                while (!answer.IsCompleted)
+                {
+                    yield return null;
+                }
+                System.Net.WebResponse response;
+                try
+                {
+                    response = req.EndGetResponse(answer);
+                }
+                catch (WebException)
+                {
+                    LoadStandby();
+                    yield break;
+                }
                 // ContentLength is -1 when the server omits the header. That never equals a file
                 // length, so such a file is fetched again on every run.
                 long urlFileSize = response.ContentLength;
@@ -207,9 +229,16 @@ public class LoadFile : MonoBehaviour
                         yield return null;
                     }
 
+                    if (www.isNetworkError || www.isHttpError)
+                    {
+                        www.Dispose();
+                        LoadStandby();
+                        yield break;
+                    }
                     string fullPath = Application.persistentDataPath + "/VDO/" + folderPath + "/" + listFileDownload.ToArray()[i].name;
                     File.Delete(fullPath);
                     File.WriteAllBytes(fullPath, www.downloadHandler.data);
+                    www.Dispose();
                     Debug.Log(fullPath);
                 }
                 else
@@ -220,8 +249,8 @@ public class LoadFile : MonoBehaviour
         }
 
         yield return new WaitForEndOfFrame();
-        // This is reached after the loop whatever the download outcomes were, so the card turns
-        // Ready once every entry has been visited.
+        // This is reached only when no fetch failed; a failed one has returned the card to Download,
+        // keeping what was already saved.
         LoadFinish();
     }
 

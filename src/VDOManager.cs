@@ -68,7 +68,7 @@ public class VDOManager : MonoBehaviour {
     }
     public void PauseAnimation(int index)
     {
-        Stop(tmpState);
+        Pause(index);
     }
     public void EndAnimation()
     {

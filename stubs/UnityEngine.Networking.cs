@@ -10,7 +10,7 @@ namespace UnityEngine.Networking
     {
         static readonly HttpClient client = new HttpClient();
         readonly string url;
-        long received, length;
+        long received, length, status;
         Task fetch;
 
         public DownloadHandler downloadHandler = new DownloadHandler();
@@ -35,6 +35,23 @@ namespace UnityEngine.Networking
             get { return fetch != null && fetch.IsCompleted; }
         }
 
+        // The request failed to reach the server or its answer broke off.
+        public bool isNetworkError
+        {
+            get { return isDone && fetch.IsFaulted; }
+        }
+
+        public bool isHttpError
+        {
+            get { return status >= 400; }
+        }
+
+        // Drops the downloaded bytes.
+        public void Dispose()
+        {
+            downloadHandler = null;
+        }
+
         // The bytes read over the length that the server gave.
         public float downloadProgress
         {
@@ -46,6 +63,7 @@ namespace UnityEngine.Networking
             using (HttpResponseMessage response = await client.GetAsync(url, HttpCompletionOption.ResponseHeadersRead))
             using (Stream body = await response.Content.ReadAsStreamAsync())
             {
+                status = (long)response.StatusCode;
                 length = response.Content.Headers.ContentLength ?? 0;
                 MemoryStream data = new MemoryStream();
                 byte[] buffer = new byte[65536];

@@ -232,7 +232,7 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool playOnAwake = true;
-        public float spatialBlend, volume = 1;
+        public float spatialBlend, volume = 1, time;
         public bool isPlaying { get; private set; }
 
         public void Play()
@@ -245,9 +245,11 @@ namespace UnityEngine
             isPlaying = false;
         }
 
+        // Stop also rewinds to the start.
         public void Stop()
         {
             isPlaying = false;
+            time = 0;
         }
     }
 
@@ -330,6 +332,12 @@ namespace UnityEngine
                 obj.Destroy();
             toDestroy.Clear();
             scripts.RemoveAll(script => script.destroyed);
+        }
+
+        // Whether a coroutine is still waiting for a later frame.
+        public static bool coroutinesRunning
+        {
+            get { return waiting.Count > 0; }
         }
 
         public static void UnloadScene()

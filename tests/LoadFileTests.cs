@@ -49,9 +49,10 @@ public class LoadFileTests : SceneTest
                     context.Response.OutputStream.Write(body);
                     context.Response.Close();
                 }
-                catch (Exception)
+                catch (KeyNotFoundException)
                 {
-                    context.Response.Abort();
+                    context.Response.StatusCode = 404;
+                    context.Response.Close();
                 }
             }
         });
@@ -82,12 +83,12 @@ public class LoadFileTests : SceneTest
         return card;
     }
 
-    // Taps the card and runs frames until it is ready; returns each text and bar that it showed.
+    // Taps the card and runs frames until its download has ended; returns each text and bar that it showed.
     static HashSet<string> Download(LoadFile card)
     {
         HashSet<string> shown = new HashSet<string>();
         card.gameObject.SendMessage("OnClick");
-        for (int frame = 0; frame < 2000 && card.progressText.text != "Ready"; frame++)
+        for (int frame = 0; frame < 2000 && PlayerLoop.coroutinesRunning; frame++)
         {
             Thread.Sleep(5);
             PlayerLoop.RunFrame();
@@ -130,6 +131,20 @@ public class LoadFileTests : SceneTest
         Assert.Equal(served["a.mp4"], File.ReadAllBytes(Local("a.mp4")));
         Assert.Equal("HELLO", File.ReadAllText(Local("b.mp4")));
         Assert.Equal(served["c.mp4"], File.ReadAllBytes(Local("c.mp4")));
+    }
+
+    [Fact]
+    public void FailedFetchSavesNothingAndLeavesTheCardToDownload()
+    {
+        LoadFile card = Card("b.mp4", "gone.mp4");
+        Download(card);
+        Assert.False(File.Exists(Local("gone.mp4")));
+        Assert.Equal((false, "Download"), (card.isReady, card.progressText.text));
+        File.WriteAllText(Local("gone.mp4"), "kept");
+        File.Delete(Local("b.mp4"));
+        Download(card = Card("b.mp4", "gone.mp4"));
+        Assert.Equal("kept", File.ReadAllText(Local("gone.mp4")));
+        Assert.Equal((false, "Download"), (card.isReady, card.progressText.text));
     }
 
     [Fact]

@@ -165,8 +165,10 @@ public class MarkerTests : SceneTest
         vdo.Pause(1);
         Assert.False(vdo.anim.enabled || vdo.audio.isPlaying);
         vdo.RunAnimation(1);
-        vdo.PauseAnimation(0);
+        vdo.audio.time = 5;
+        vdo.PauseAnimation(1);
         Assert.False(vdo.anim.enabled || vdo.audio.isPlaying);
+        Assert.Equal(5, vdo.audio.time);
         vdo.RunAnimation(1);
         ReferAnimationSending sending = Add<ReferAnimationSending>();
         sending.vdoManager = vdo;
