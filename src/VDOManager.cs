@@ -31,7 +31,7 @@ public class VDOManager : MonoBehaviour {
         // Remembered so EndAnimation stops the soundtrack of the entry last started.
         tmpState = index;
         if (isAnimate)
-            anim.enabled = (true);
+            anim.enabled = true;
         // mediaControl is indexed only for videos; index must be within the array then.
         if (isVDO && mediaControl[index].isSplitSoundFromVDO)
         {
@@ -43,7 +43,7 @@ public class VDOManager : MonoBehaviour {
     public void Pause(int index)
     {
         if (isAnimate)
-            anim.enabled = (false);
+            anim.enabled = false;
         if (isVDO && mediaControl[index].isSplitSoundFromVDO)
         {
             audio.Pause();
@@ -54,7 +54,7 @@ public class VDOManager : MonoBehaviour {
     {
         if (isAnimate)
         {
-            anim.enabled = (false);
+            anim.enabled = false;
         }
         if (isVDO && mediaControl[index].isSplitSoundFromVDO)
         {
